@@ -34,7 +34,7 @@ public class GameStart : MonoBehaviour {
 	{
 		Player.SetActive(false);
 		playerJoyStick.SetActive(false);
-		Waypoints.inPlayerInRange = false;
+		CivilFighterAI.inPlayerInRange = false;
 		ShootButton.SetActive(false);
 		myStartSceneCamera[PlayerPrefs.GetInt("Levelup")].gameObject.SetActive(true);
 		PlayerCarCamera[PlayerPrefs.GetInt("Levelup")].gameObject.SetActive(false);
@@ -48,7 +48,7 @@ public class GameStart : MonoBehaviour {
 			playerJoyStick.SetActive(true);
 			ShootButton.SetActive(true);
 			myStartSceneCamera[PlayerPrefs.GetInt("Levelup")].gameObject.SetActive(false);
-			Waypoints.inPlayerInRange = true;
+			CivilFighterAI.inPlayerInRange = true;
 
 
 		}
@@ -60,7 +60,7 @@ public class GameStart : MonoBehaviour {
 			playerJoyStick.SetActive(true);
 			ShootButton.SetActive(true);
 			myStartSceneCamera[PlayerPrefs.GetInt("Levelup")].gameObject.SetActive(false);
-			Waypoints.inPlayerInRange = true;
+			CivilFighterAI.inPlayerInRange = true;
 		}
 		else if(PlayerPrefs.GetInt("Levelup") == 2)
 		{
@@ -70,7 +70,7 @@ public class GameStart : MonoBehaviour {
 			playerJoyStick.SetActive(true);
 			ShootButton.SetActive(true);
 			myStartSceneCamera[PlayerPrefs.GetInt("Levelup")].gameObject.SetActive(false);
-			Waypoints.inPlayerInRange = true;
+			CivilFighterAI.inPlayerInRange = true;
 		}
 		else if(PlayerPrefs.GetInt("Levelup") == 3)
 		{
@@ -132,6 +132,6 @@ public class GameStart : MonoBehaviour {
 	IEnumerator  PlayerRange(int seconds)
 	{
 		yield return new WaitForSeconds(seconds);
-		Waypoints.inPlayerInRange = true;
+		CivilFighterAI.inPlayerInRange = true;
 	}
 }
