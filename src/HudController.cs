@@ -11,12 +11,14 @@ public class HudController : MonoBehaviour {
 	
 	}
 	/// <summary>
-	/// Both HUD methods are empty, so calling them has no effect.
+	/// hide_hund hides the joystick, show_hud shows it again.
 	/// </summary>
 	public void hide_hund()
 	{
+		JoyStick.SetActive(false);
 	}
 	public void show_hud()
 	{
+		JoyStick.SetActive(true);
 	}
 }

@@ -19,7 +19,7 @@ public class LevelComplete : MonoBehaviour {
 			
 			// A button unlocks only when its number is strictly below the saved Level, so Level 3
 			// enables buttons 0 to 2.
-			if(num < PlayerPrefs.GetInt("Level"))
+			if(num < PlayerPrefs.GetInt("Level", 1))
 			{
 				myButton.interactable = true ;
 			}

@@ -154,8 +154,8 @@ public class UIController : MonoBehaviour {
 			Debug.Log("Level complete");
 			if(btnName == "Next")
 			{
-			 // Next from Levelup 6 returns to the main menu instead of advancing.
-			 if(PlayerPrefs.GetInt("Levelup") == 6)
+			 // Next after the last level, 5, returns to the main menu instead of advancing.
+			 if(PlayerPrefs.GetInt("Levelup") == 5)
 			 {
 			     Application.LoadLevel(0);
 			 }

@@ -64,4 +64,15 @@ public class ScriptTests
 		Assert.Equal(0.2f, bar.transform.localScale.y);
 		Assert.Equal(1, bar.transform.localScale.z);
 	}
+
+	[Fact]
+	public void HudHidesAndShowsTheJoystick()
+	{
+		var hud = new GameObject("HUD").AddComponent<HudController>();
+		hud.JoyStick = new GameObject("JoyStick");
+		hud.hide_hund();
+		Assert.Null(GameObject.Find("JoyStick"));
+		hud.show_hud();
+		Assert.NotNull(GameObject.Find("JoyStick"));
+	}
 }
