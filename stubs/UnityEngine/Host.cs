@@ -30,7 +30,8 @@ namespace UnityEngine
 			Load(0);
 		}
 
-		// Every object goes, the callback builds the new ones, and they wake.
+		// Every object goes, the callback builds the new ones, and they wake and start, as in Unity
+		// before the new scene's first input.
 		public static void Load(int index)
 		{
 			foreach (var g in objects)
@@ -43,6 +44,7 @@ namespace UnityEngine
 			Log("LoadLevel " + Scenes[index]);
 			build(index);
 			Awake();
+			Begin();
 		}
 
 		// Takes an object out of the scene, to be copied by Instantiate as a prefab is.
@@ -62,11 +64,7 @@ namespace UnityEngine
 		{
 			Time.time += Time.deltaTime;
 			Awake();
-			foreach (var c in Live(1).Where(c => c.gameObject.activeInHierarchy))
-			{
-				c.state = 2;
-				Call(c, "Start");
-			}
+			Begin();
 			foreach (var c in Live(2).Where(c => c.gameObject.activeInHierarchy))
 				Call(c, "Update");
 			foreach (var c in objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()))
@@ -97,6 +95,15 @@ namespace UnityEngine
 					c.state = 1;
 					Call(c, "Awake");
 				}
+		}
+
+		static void Begin()
+		{
+			foreach (var c in Live(1).Where(c => c.gameObject.activeInHierarchy))
+			{
+				c.state = 2;
+				Call(c, "Start");
+			}
 		}
 
 		static List<MonoBehaviour> Live(int state)
