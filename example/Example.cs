@@ -34,7 +34,7 @@ public static class Example
 	public static string Run(string line)
 	{
 		var w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		var command = string.Join(" ", w.Take(1)) + w.Length;
+		var command = (w.Length > 0 ? w[0] : "") + w.Length;
 		float a = 0, b = 0;
 		int damage = 0;
 		if (command == "click2" && buttons[Application.loadedLevel].Contains(w[1]))

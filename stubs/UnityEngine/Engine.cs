@@ -139,10 +139,14 @@ namespace UnityEngine
 				var along = N.Vector3.Dot(o, d);
 				var r2 = c.radius * c.radius;
 				var h = r2 - (o.LengthSquared() - along * along);
-				if (o.LengthSquared() <= r2 || along < 0 || h < 0 || along - MathF.Sqrt(h) > nearest)
+				if (o.LengthSquared() <= r2 || along < 0 || h < 0)
 					continue;
-				nearest = along - MathF.Sqrt(h);
-				hitInfo.collider = c;
+				var at = along - MathF.Sqrt(h);
+				if (at <= nearest)
+				{
+					nearest = at;
+					hitInfo.collider = c;
+				}
 			}
 			return hitInfo.collider != null;
 		}

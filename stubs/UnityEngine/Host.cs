@@ -81,7 +81,7 @@ namespace UnityEngine
 				Load(pending.Value);
 		}
 
-		public static void Log(string line)
+		internal static void Log(string line)
 		{
 			if (printed.Add(line))
 				Console.WriteLine(line);
