@@ -2,6 +2,7 @@
 // when the host loads it, wired as the scripts expect, and reads a player's commands from standard
 // input in place of the screen, the joystick and the gun (see README.md).
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -37,6 +38,7 @@ public static class Example
 		var command = (w.Length > 0 ? w[0] : "") + w.Length;
 		float a = 0, b = 0;
 		int damage = 0;
+		var target = w.Length == 3 ? Standing().FirstOrDefault(e => e.name == w[1]) : null;
 		if (command == "click2" && buttons[Application.loadedLevel].Contains(w[1]))
 			Click(w[1]);
 		else if (command == "music1")
@@ -53,8 +55,8 @@ public static class Example
 			Host.Run(a);
 		else if (command == "move3" && player && Number(w[1], out a) && Number(w[2], out b))
 			player.transform.position = new Vector3(a, 0, b);
-		else if (command == "shoot3" && enemies.Any(e => e && e.activeInHierarchy && e.name == w[1]) && int.TryParse(w[2], out damage))
-			enemies.First(e => e && e.activeInHierarchy && e.name == w[1]).SendMessage("ApplyDamage", damage);
+		else if (command == "shoot3" && target && int.TryParse(w[2], out damage))
+			target.SendMessage("ApplyDamage", damage);
 		else
 			return "unknown command or button: " + line;
 		Host.Frame();
@@ -83,8 +85,13 @@ public static class Example
 			+ " sound=" + (PlayerPrefs.GetInt("sound") == 1 ? "on" : "off") + " Level=" + PlayerPrefs.GetInt("Level") + " Levelup=" + PlayerPrefs.GetInt("Levelup");
 		if (manager)
 			status += " player=" + (player.activeSelf ? "shown" : "hidden") + " hp=" + manager.playerHealth
-				+ " enemies=" + string.Join(",", enemies.Where(e => e && e.activeInHierarchy).Select(e => e.name));
+				+ " enemies=" + string.Join(",", Standing().Select(e => e.name));
 		return status;
+	}
+
+	static IEnumerable<GameObject> Standing()
+	{
+		return enemies.Where(e => e && e.activeInHierarchy);
 	}
 
 	static GameObject Make(string name, GameObject parent, float x = 0, float z = 0, bool active = true)
