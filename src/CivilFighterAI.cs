@@ -83,13 +83,14 @@ public  class CivilFighterAI : MonoBehaviour
 		 distance = Vector3.Distance(myTransform.position, targetobj.position);
 	
 		 disp = Vector3.Distance(myTransform.transform.position, (GameObject.FindWithTag("Player").transform.position));
-		 // Entering uses enemyStopingDistance but leaving needs more than 30 units, so between the
-		 // two the flag keeps its last value.
+		 // Entering uses enemyStopingDistance but leaving needs every enemy more than 30 units away,
+		 // so between the two the flag keeps its last value.
 		 if(disp < enemyStopingDistance && inPlayerInRange==false)
 		 {
 		 	inPlayerInRange = true;
 		 }
-		 else if(disp > 30)
+		 else if(disp > 30 && !System.Array.Exists(FindObjectsOfType<CivilFighterAI>(), e =>
+		 	Vector3.Distance(e.transform.position, GameObject.FindWithTag("Player").transform.position) <= 30))
 		 {
 		 	inPlayerInRange = false;
 		 }

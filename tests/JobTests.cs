@@ -124,6 +124,16 @@ public class JobTests
 	}
 
 	[Fact]
+	public void AFarEnemyLeavesTheNearEnemysAttackAlone()
+	{
+		Play("click Play", "click 0", "wait 16");
+		GameObject.Find("Terror").transform.position = new Vector3(5, 0, 200);
+		Play("move -5 45", "wait 11");
+		Assert.True(CivilFighterAI.inPlayerInRange);
+		Assert.Equal(1, GameObject.Find("Rifler").GetComponent<CapsuleCollider>().height);
+	}
+
+	[Fact]
 	public void EnemyFireCostsHealthUntilGameOver()
 	{
 		Play("click Play", "click 0", "wait 15.5");

@@ -23,6 +23,10 @@ namespace UnityEngine
 		{
 			Host.DestroyLater(obj, t);
 		}
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			return Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();
+		}
 		public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
 		{
 			var copy = new GameObject(original.name + "(Clone)") { tag = original.tag };
