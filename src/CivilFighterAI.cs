@@ -245,7 +245,7 @@ public  class CivilFighterAI : MonoBehaviour
        		{
 				Firing.SetActive(false);
 				// The lower collider height matches the crouch; it is set back to 2.45 when firing
-				// resumes.
+				// resumes or the player has left.
 				gameObject.GetComponent<CapsuleCollider>().height = 1f;
 				animation.clip = animation["Check"].clip;
 				animation.CrossFade("Check", 0.4f, PlayMode.StopAll);
@@ -275,6 +275,7 @@ public  class CivilFighterAI : MonoBehaviour
        {
        	Debug.Log("Break");
        	Firing.SetActive(false);
+		gameObject.GetComponent<CapsuleCollider>().height = 2.45f;
        	is_run = true;
 		isToBeStoped = false;
 		is_walk = true;
