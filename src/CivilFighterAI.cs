@@ -29,7 +29,7 @@ public  class CivilFighterAI : MonoBehaviour
 	int index ;
 	public GameObject[] ShootingPoints;
 	public float enemyStopingDistance = 10f;
-	float disp;
+	float playerDistance;
 	public bool isFound ;
 	public int tempIndex ;
     int counter;
@@ -37,13 +37,13 @@ public  class CivilFighterAI : MonoBehaviour
 	public bool is_dead;
 	public bool is_run;
 	public bool is_walk;
-	int p ;
+	int shootIndex ;
 	/// <summary>
 	/// Static, so every instance shares one flag; one enemy spotting the player switches all of
 	/// them to run-and-shoot.
 	/// </summary>
 	public static bool inPlayerInRange = false;
-	bool isToBeStoped;
+	bool isToBeStopped;
 
 
 
@@ -82,14 +82,14 @@ public  class CivilFighterAI : MonoBehaviour
 	{
 		 distance = Vector3.Distance(myTransform.position, targetobj.position);
 	
-		 disp = Vector3.Distance(myTransform.transform.position, (GameObject.FindWithTag("Player").transform.position));
+		 playerDistance = Vector3.Distance(myTransform.transform.position, (GameObject.FindWithTag("Player").transform.position));
 		 // Entering uses enemyStopingDistance but leaving needs every enemy more than 30 units away,
 		 // so between the two the flag keeps its last value.
-		 if(disp < enemyStopingDistance && inPlayerInRange==false)
+		 if(playerDistance < enemyStopingDistance && inPlayerInRange==false)
 		 {
 		 	inPlayerInRange = true;
 		 }
-		 else if(disp > 30 && !System.Array.Exists(FindObjectsOfType<CivilFighterAI>(), e =>
+		 else if(playerDistance > 30 && !System.Array.Exists(FindObjectsOfType<CivilFighterAI>(), e =>
 		 	Vector3.Distance(e.transform.position, GameObject.FindWithTag("Player").transform.position) <= 30))
 		 {
 		 	inPlayerInRange = false;
@@ -99,7 +99,7 @@ public  class CivilFighterAI : MonoBehaviour
 			
 		 	// Set only while ShootingWait holds this enemy at a firing spot, to keep it facing the
 		 	// player.
-		 	if(isToBeStoped)
+		 	if(isToBeStopped)
 		 	{
 		 		myTransform.rotation = Quaternion.Slerp (myTransform.rotation, Quaternion.LookRotation (GameObject.FindGameObjectWithTag("Player").transform.position - myTransform.position), rotationSpeed * Time.deltaTime);
 		 	}
@@ -126,17 +126,17 @@ public  class CivilFighterAI : MonoBehaviour
 				
 				if (distance < 1)
 				{
-					// p is bounded by ShootingPoints but indexes Points, so Points needs at least
-					// as many entries as ShootingPoints.
-					if(p < ShootingPoints.Length-1)
+					// shootIndex is bounded by ShootingPoints but indexes Points, so Points needs at
+					// least as many entries as ShootingPoints.
+					if(shootIndex < ShootingPoints.Length-1)
 					{
 						// The coroutine clears is_run at once, so this arrival block runs once per
 						// stop rather than every frame.
 						DelayShoot();
-						p++;
-						Debug.Log("p"+p);
-						tempIndex = p;
-						currentPoint = Points[p];
+						shootIndex++;
+						Debug.Log("p"+shootIndex);
+						tempIndex = shootIndex;
+						currentPoint = Points[shootIndex];
 						targetobj = currentPoint.transform;
 				        
 						myTransform.rotation = Quaternion.Slerp (myTransform.rotation, Quaternion.LookRotation (targetobj.position - myTransform.position), rotationSpeed * Time.deltaTime);
@@ -144,10 +144,10 @@ public  class CivilFighterAI : MonoBehaviour
 					else
 					{
 						DelayShoot();
-						p = 0;
-						Debug.Log("p"+p);
-						tempIndex = p;
-						currentPoint = Points[p];
+						shootIndex = 0;
+						Debug.Log("p"+shootIndex);
+						tempIndex = shootIndex;
+						currentPoint = Points[shootIndex];
 						targetobj = currentPoint.transform;
 				        
 						myTransform.rotation = Quaternion.Slerp (myTransform.rotation, Quaternion.LookRotation (targetobj.position - myTransform.position), rotationSpeed * Time.deltaTime);
@@ -225,7 +225,7 @@ public  class CivilFighterAI : MonoBehaviour
 		if(inPlayerInRange)
 		{
 			Firing.SetActive(true);
-			isToBeStoped = true;
+			isToBeStopped = true;
 			animation.clip = animation["Shot_Rifle"].clip;
 			animation.CrossFade("Shot_Rifle", 0.4f, PlayMode.StopAll);
 		}
@@ -234,7 +234,7 @@ public  class CivilFighterAI : MonoBehaviour
 			Debug.Log("Break");
 			Firing.SetActive(false);
 			is_run = true;
-			isToBeStoped = false;
+			isToBeStopped = false;
 			is_walk = true;
 			yield break;
 		}
@@ -256,7 +256,7 @@ public  class CivilFighterAI : MonoBehaviour
        	Debug.Log("Break");
        	Firing.SetActive(false);
        	is_run = true;
-		isToBeStoped = false;
+		isToBeStopped = false;
 		is_walk = true;
        	yield break;
        }
@@ -277,13 +277,13 @@ public  class CivilFighterAI : MonoBehaviour
        	Firing.SetActive(false);
 		gameObject.GetComponent<CapsuleCollider>().height = 2.45f;
        	is_run = true;
-		isToBeStoped = false;
+		isToBeStopped = false;
 		is_walk = true;
        	yield break;
        }
        
         yield return new WaitForSeconds(4);
-       		isToBeStoped = false;
+       		isToBeStopped = false;
        		Firing.SetActive(false);
        		is_run = true;
        
