@@ -82,7 +82,7 @@ public  class CivilFighterAI : MonoBehaviour
 	{
 		 distance = Vector3.Distance(myTransform.position, targetobj.position);
 	
-		 playerDistance = Vector3.Distance(myTransform.transform.position, (GameObject.FindWithTag("Player").transform.position));
+		 playerDistance = Vector3.Distance(myTransform.position, GameObject.FindWithTag("Player").transform.position);
 		 // Entering uses enemyStopingDistance but leaving needs every enemy more than 30 units away,
 		 // so between the two the flag keeps its last value.
 		 if(playerDistance < enemyStopingDistance && inPlayerInRange==false)
