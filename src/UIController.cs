@@ -205,8 +205,7 @@ public class UIController : MonoBehaviour {
 				{
 					return ;
 				}
-				GameObject hezpres = new GameObject("HeyAP");
-				hezpres.AddComponent<HeyzapAdding>();
+				new GameObject("HeyAP").AddComponent<HeyzapAdding>();
 				GameObject.Find("GameManager").SendMessage("LoadMenu",1);
 				// timeScale 0 stops WaitForSeconds timers and scaled movement until Resume sets it
 				// back.
