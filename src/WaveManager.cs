@@ -18,11 +18,11 @@ public class WaveManager : MonoBehaviour {
 		
 		Waves[wav_number].SetActive (false);
 		
-		StartCoroutine(nextWayPoint());
+		StartCoroutine(NextWaveWait());
 			
 		
 	}
-	IEnumerator nextWayPoint()
+	IEnumerator NextWaveWait()
 	{
 		// The next wave appears 4 seconds after the current one is hidden.
 		yield return new WaitForSeconds(4);
