@@ -28,10 +28,10 @@ public class EnemyDie : MonoBehaviour {
 	public void PlayerRayCast()
 	{
 		RaycastHit hit ;
-		Vector3 direct = GameObject.FindGameObjectWithTag("Player").transform.position - transform.position;
+		Vector3 direction = GameObject.FindGameObjectWithTag("Player").transform.position - transform.position;
 		Vector3 enemyFireFrom = new Vector3 (transform.position.x,transform.position.y+ 1,transform.position.z);
-		if (Physics.Raycast (enemyFireFrom, direct, out hit, 1000)) {
-			Debug.DrawRay(enemyFireFrom, direct);
+		if (Physics.Raycast (enemyFireFrom, direction, out hit, 1000)) {
+			Debug.DrawRay(enemyFireFrom, direction);
 			// Damage is reported only while the static is_raycst flag is on and the ray's first
 			// hit is tagged PlayerSoldier.
 			if((hit.collider.tag == "PlayerSoldier") && (is_raycst == true))
