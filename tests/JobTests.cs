@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 10, played through the example's own scenes and commands.
+// What the player does, played through the example's own scenes and commands.
 public class JobTests
 {
 	public JobTests()

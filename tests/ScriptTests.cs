@@ -4,7 +4,7 @@ using Xunit;
 // The host, the prefs and time are shared by every test.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Jobs 11 to 14: calls that the rest of the game makes, on objects built with the stand-in.
+// Calls that the rest of the game makes, on objects built with the stand-in.
 public class ScriptTests
 {
 	public ScriptTests()
