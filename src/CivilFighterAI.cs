@@ -82,7 +82,8 @@ public  class CivilFighterAI : MonoBehaviour
 	{
 		 distance = Vector3.Distance(myTransform.position, targetobj.position);
 	
-		 playerDistance = Vector3.Distance(myTransform.position, GameObject.FindWithTag("Player").transform.position);
+		 Vector3 playerPosition = GameObject.FindWithTag("Player").transform.position;
+		 playerDistance = Vector3.Distance(myTransform.position, playerPosition);
 		 // Entering uses enemyStopingDistance but leaving needs every enemy more than 30 units away,
 		 // so between the two the flag keeps its last value.
 		 if(playerDistance < enemyStopingDistance && inPlayerInRange==false)
@@ -90,7 +91,7 @@ public  class CivilFighterAI : MonoBehaviour
 		 	inPlayerInRange = true;
 		 }
 		 else if(playerDistance > 30 && !System.Array.Exists(FindObjectsOfType<CivilFighterAI>(), e =>
-		 	Vector3.Distance(e.transform.position, GameObject.FindWithTag("Player").transform.position) <= 30))
+		 	Vector3.Distance(e.transform.position, playerPosition) <= 30))
 		 {
 		 	inPlayerInRange = false;
 		 }
